@@ -1,0 +1,43 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+
+namespace ObriVan.DtmIntegration.XmlEntities
+{
+  /// <summary>
+  /// Reads one value and notes if it was marked nil; writing is not supported.
+  /// </summary>
+  public class OptionalAttribute<TBaseType> : IXmlSerializable
+  {
+    public bool HasValue { get; private set; }
+
+    public TBaseType Value { get; private set; }
+
+    XmlSchema IXmlSerializable.GetSchema()
+    {
+      return null;
+    }
+
+    void IXmlSerializable.ReadXml(XmlReader reader)
+    {
+      // Only the exact attribute text "true" marks the value as missing.
+      if (reader.GetAttribute("nil") == "true")
+      {
+        this.HasValue = false;
+      }
+      else
+      {
+        // Convert.ChangeType uses the current culture and throws when the text does not fit
+        // TBaseType.
+        this.Value = (TBaseType)Convert.ChangeType(reader.Value, typeof(TBaseType));
+        this.HasValue = true;
+      }
+    }
+
+    void IXmlSerializable.WriteXml(XmlWriter writer)
+    {
+      throw new NotSupportedException();
+    }
+  }
+}
