@@ -8,7 +8,7 @@ using System.Text;
 using System.Xml;
 using System.Diagnostics;
 using PTKDTMInterfacesLib;
-using PTKGenericCommonUI.FdtActiveX;
+using ObriVan.FdtActiveX;
 using PTKGenericCommonUI.Helpers;
 
 namespace ObriVan 

@@ -4,9 +4,8 @@ namespace ObriVan
     using ObriVan.DtmIntegration.Mapping;
     using ObriVan.DtmIntegration.XmlEntities;
     using ObriVan.Views.MonitoringView;
-    using ObriVan.Views.TimerView;
    
-    using SydaRio.DtmManager.DtmUi.ViewModel;
+    using MmSoftware.DtmManager.DtmUi.ViewModel;
     internal class MyViewModelMapper: ViewModelMapper
     {
         public MyViewModelMapper(DtmUiViewModel viewModel, TextResources textResources)

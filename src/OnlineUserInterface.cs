@@ -13,7 +13,7 @@ using ObriVan.DtmIntegration;
 using System.Threading;
 using Interop.dtmMANAGERSatellite_01;
 using ObriVan.Views;
-using PTKGenericCommonUI.FdtActiveX;
+using ObriVan.FdtActiveX;
 using System.Xml;
 using PTKGenericCommonUI.Helpers;
 using SchneiderElectric.Cet.FrameDtm;
@@ -704,8 +704,10 @@ namespace ObriVan
 
         private System.ComponentModel.IContainer _components;
         private bool isCancelClicked;
-        private IdentificationArea _identificationArea;
+        private common.SIdentificationArea _identificationArea;
         private ToolStrip _toolStrip;
+        private ToolStripButton _cmdEnableDisableIdentification;
+        private ToolStripButton _cmdEnableDisableNavigation;
         private PTKStatusArea _statusArea;
         private ActionArea _actionArea;
         private AdvancedApplicationArea _advancedApplicationArea;
@@ -815,18 +817,36 @@ namespace ObriVan
             _advancedApplicationArea = new AdvancedApplicationArea();
             _actionArea = new ActionArea();
             _statusArea = new PTKStatusArea();
-            _identificationArea = new IdentificationArea();
+            _identificationArea = new common.SIdentificationArea();
+            _cmdEnableDisableIdentification = new ToolStripButton();
+            _cmdEnableDisableNavigation = new ToolStripButton();
             SuspendLayout();
             // 
             // _toolStrip
             // 
             _toolStrip.GripStyle = ToolStripGripStyle.Hidden;
+            _toolStrip.Items.AddRange(new ToolStripItem[] { _cmdEnableDisableIdentification, _cmdEnableDisableNavigation });
            
             _toolStrip.Location = new System.Drawing.Point(0, 0);
             _toolStrip.Name = "_toolStrip";
             _toolStrip.Padding = new Padding(0);
             _toolStrip.Size = new System.Drawing.Size(755, 25);
             _toolStrip.TabIndex = 1;
+            // 
+            // _cmdEnableDisableIdentification
+            // 
+            _cmdEnableDisableIdentification.CheckOnClick = true;
+            _cmdEnableDisableIdentification.Checked = true;
+            _cmdEnableDisableIdentification.Name = "_cmdEnableDisableIdentification";
+            _cmdEnableDisableIdentification.Text = "Identification";
+            _cmdEnableDisableIdentification.Click += _cmdEnableDisableIdentification_Click;
+            // 
+            // _cmdEnableDisableNavigation
+            // 
+            _cmdEnableDisableNavigation.CheckOnClick = true;
+            _cmdEnableDisableNavigation.Name = "_cmdEnableDisableNavigation";
+            _cmdEnableDisableNavigation.Text = "Navigation";
+            _cmdEnableDisableNavigation.Click += _cmdEnableDisableNavigation_Click;
             // 
             // _advancedApplicationArea
             // 
@@ -879,6 +899,7 @@ namespace ObriVan
             Controls.Add(_advancedApplicationArea);
             Controls.Add(_actionArea);
             Controls.Add(_statusArea);
+            Controls.Add(_identificationArea);
             Controls.Add(_toolStrip);
             Name = "OnlineUserInterface";
             Size = new System.Drawing.Size(755, 366);

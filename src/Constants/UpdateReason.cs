@@ -1,4 +1,3 @@
-using ObriVan.DtmIntegration.Constants;
 
 namespace ObriVan.Constants
 {

@@ -170,7 +170,7 @@ namespace ObriVan.DtmIntegration
         /// The finally block clears the flag even when OnUpdateUi throws, so user edits are not
         /// ignored from then on.
         /// </summary>
-        public void UpdateUi(PTKGenericCommonUI.FdtActiveX.UpdateUiArgs args)
+        public void UpdateUi(ObriVan.FdtActiveX.UpdateUiArgs args)
         {
             try
             {
@@ -392,7 +392,7 @@ namespace ObriVan.DtmIntegration
         /// Returns true only for the layout refresh reason (1). The DTM status is remapped only
         /// when Details is a string.
         /// </summary>
-        protected virtual bool OnUpdateUi(PTKGenericCommonUI.FdtActiveX.UpdateUiArgs args)
+        protected virtual bool OnUpdateUi(ObriVan.FdtActiveX.UpdateUiArgs args)
         {
             if (args.Reason == UpdateUiReasonRefreshLayout)
             {

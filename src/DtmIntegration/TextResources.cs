@@ -4,7 +4,7 @@ namespace ObriVan.DtmIntegration
     using Jigfdt.Fdt100;
     using Interop.dtmMANAGERSatellite_01;
 
-    using SydaRio.DtmManager.DtmUi.ViewModel;
+    using MmSoftware.DtmManager.DtmUi.ViewModel;
 
     public class TextResources
     {

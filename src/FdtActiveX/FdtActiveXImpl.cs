@@ -66,6 +66,10 @@ namespace ObriVan.FdtActiveX
 
 		bool IDtmActiveXControl.PrepareToRelease()
 		{
+			// A refused close check keeps the control, and the driver, as they are.
+			if (!CheckPreparedtoRelease())
+				return false;
+
 			// Send blocks until the release work has run on the UI thread, so the caller sees the
 			// control fully unregistered on return.
 			SynchronizationContext.Send(SynchronizedPrepareToRelease, null);
@@ -80,6 +84,12 @@ namespace ObriVan.FdtActiveX
 		// Called before the control is released
 		protected virtual void OnPrepareToRelease()
 		{
+		}
+
+		// Asked before the control is released; false keeps it
+		protected virtual bool CheckPreparedtoRelease()
+		{
+			return true;
 		}
 
 		#endregion

@@ -2,7 +2,7 @@ namespace ObriVan.common {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Visual Studio", "9.0.0.0")]
-    public partial class SIdentificationArea : System.Windows.Forms.UserControl, SydaRio.DtmManager.DtmUi.WinFormsControls.IDtmUiArea<SydaRio.DtmManager.DtmUi.ViewModel.IdentificationAreaViewModel> {
+    public partial class SIdentificationArea : System.Windows.Forms.UserControl, MmSoftware.DtmManager.DtmUi.WinFormsControls.IDtmUiArea<MmSoftware.DtmManager.DtmUi.ViewModel.IdentificationAreaViewModel> {
         
         private const int Spacing = 8;
         private const string DtmSpecificAreaHostId = "DtmSpecificAreaHost";

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using SydaRio.DtmManager.DtmUi.ViewModel;
-using SydaRio.DtmManager.DtmUi.WinFormsControls;
+using MmSoftware.DtmManager.DtmUi.ViewModel;
+using MmSoftware.DtmManager.DtmUi.WinFormsControls;
 using ObriVan.common;
 using System.IO;
 namespace ObriVan.common
@@ -66,6 +66,20 @@ namespace ObriVan.common
         {
             get;
             private set;
+        }
+
+        [System.ComponentModel.Category("Design")]
+        public System.Drawing.Image CompanyLogo
+        {
+            get { return _companyLogoBox.Image; }
+            set { _companyLogoBox.Image = value; }
+        }
+
+        [System.ComponentModel.Category("Design")]
+        public System.Drawing.Image DevicePicture
+        {
+            get { return _devicePictureBox.Image; }
+            set { _devicePictureBox.Image = value; }
         }
 
         [System.ComponentModel.Category("Design")]

@@ -1,6 +1,6 @@
 using System.Xml;
 
-using SydaRio.DtmManager.DtmUi.ViewModel;
+using MmSoftware.DtmManager.DtmUi.ViewModel;
 namespace ObriVan.common
 {
     public class SIdentificationAreaViewModel : IdentificationAreaViewModel

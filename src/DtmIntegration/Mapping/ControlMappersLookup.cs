@@ -2,7 +2,7 @@ namespace ObriVan.DtmIntegration.Mapping
 {
     using System;
     using System.Collections.Generic;
-    using SydaRio.DtmManager.DtmUi.ViewModel;
+    using MmSoftware.DtmManager.DtmUi.ViewModel;
     using XmlEntities;
 
     /// <summary>

@@ -1,7 +1,7 @@
 namespace ObriVan.DtmIntegration.Mapping
 {
     using ObriVan.DtmIntegration.XmlEntities;
-    using SydaRio.DtmManager.DtmUi.ViewModel;
+    using MmSoftware.DtmManager.DtmUi.ViewModel;
    
 
     class ImageControlDataMapper : ViewModelControlMapper<FdtImageControlInfo, ControlDataInfo, ImageControlViewModel>

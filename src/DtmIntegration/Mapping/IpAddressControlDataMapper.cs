@@ -1,7 +1,7 @@
 namespace ObriVan.DtmIntegration.Mapping
 {
     using ObriVan.DtmIntegration.XmlEntities;
-    using SydaRio.DtmManager.DtmUi.ViewModel;
+    using MmSoftware.DtmManager.DtmUi.ViewModel;
 
     /// <summary>
     /// IP address controls need only the common layout attributes.

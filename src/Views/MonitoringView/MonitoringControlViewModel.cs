@@ -2,7 +2,7 @@ namespace ObriVan.Views.MonitoringView
 {
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
-    using SydaRio.DtmManager.DtmUi.ViewModel;
+    using MmSoftware.DtmManager.DtmUi.ViewModel;
    
     /// <summary>
     /// The Value holds the monitoring XML buffer as a string, so conversion to and from a string

@@ -2,7 +2,7 @@ namespace ObriVan.Views.MonitoringView
 {
     using System;
     using System.Collections.Generic;
-    using SydaRio.DtmManager.DtmUi.ViewModel;
+    using MmSoftware.DtmManager.DtmUi.ViewModel;
     using  ObriVan.Constants;
     using System.Diagnostics;
     using System.IO;

@@ -1,0 +1,14 @@
+// Stand-in for FdtTextControl of MmSoftware.DtmManager.DtmUi.WinFormsControls: label, text box
+// and unit of a TextControlViewModel.
+using MmSoftware.DtmManager.DtmUi.ViewModel;
+
+namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
+{
+    public class FdtTextControl : FdtTextBoxControlBase<TextControlViewModel>
+    {
+        protected override int GetMaxLength()
+        {
+            return ViewModelElement == null ? 0 : ViewModelElement.StringLength;
+        }
+    }
+}

@@ -1,0 +1,50 @@
+// Stand-in for the thread marshalling of MmSoftware.DtmManager.DtmUi.WinFormsControls: view-model
+// changes may arrive on a pool thread (the monitoring timer), so control updates are moved to the
+// thread that owns the window handle.
+using System;
+using System.Windows.Forms;
+
+namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
+{
+    internal static class UiThread
+    {
+        /// <summary>
+        /// Runs the action on the thread owning the nearest created window handle of the control
+        /// or its parents. Without any handle the action runs at once on the calling thread.
+        /// </summary>
+        public static void Run(Control control, Action action)
+        {
+            if (control == null || control.IsDisposed || control.Disposing)
+            {
+                return;
+            }
+
+            Control handleOwner = control;
+            while (handleOwner != null && !handleOwner.IsHandleCreated)
+            {
+                handleOwner = handleOwner.Parent;
+            }
+
+            if (handleOwner != null && handleOwner.InvokeRequired)
+            {
+                try
+                {
+                    handleOwner.BeginInvoke((MethodInvoker)delegate
+                    {
+                        if (!control.IsDisposed)
+                        {
+                            action();
+                        }
+                    });
+                }
+                catch (InvalidOperationException)
+                {
+                    // The handle went away between the test and the call: nothing left to update.
+                }
+                return;
+            }
+
+            action();
+        }
+    }
+}
