@@ -1153,18 +1153,22 @@ namespace ObriVan.Views.MonitoringView
 
         /// <summary>
         /// Runs on each timer tick. Only one read request is outstanding at a time: the request is
-        /// sent only after the previous response has set isDataReceived, and the timer is then
+        /// sent only after the previous response has set isDataReceived, and the timer is
         /// stopped until UpdateParameter calls ResumeTimer again. Because System.Timers.Timer
         /// raises Elapsed on a thread-pool thread, this handler does not run on the UI thread.
         /// </summary>
         public void ReadOnlineParameter(Object status, EventArgs args)
         {
+            // The timer is always stopped first, whether or not a request goes out, so polling
+            // continues only when a response arrives, within the request or later, or Start is
+            // pressed.
+            PauseTimer();
             if (GetConnectionState() == ConnectionState.Connected)
             {
                 if (isDataReceived)
                 {
-                    DispatchValue(strXmltoDtm);
                     isDataReceived = false;
+                    DispatchValue(strXmltoDtm);
                 }
             }
             else//disable monitoring
@@ -1174,9 +1178,6 @@ namespace ObriVan.Views.MonitoringView
                 isDataReceived = false;
                 PboStopClick(buttonStop, null);
             }
-            // The timer is always stopped here, whether or not a request went out, so polling
-            // continues only when a response arrives or Start is pressed.
-            PauseTimer();
         }
 
         /// <summary>
