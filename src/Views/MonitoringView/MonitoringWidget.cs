@@ -382,7 +382,7 @@ namespace ObriVan.Views.MonitoringView
             // 
             // cMenuMonitoring
             // 
-            cMenuMonitoring.Items.AddRange(new ToolStripItem[] { toolStripSeparator1, tsdeleteMenuItem });
+            cMenuMonitoring.Items.AddRange(new ToolStripItem[] { tsgaugeMenuItem, tsLinearMenuItem, tsDigitalMenuItem, toolStripSeparator1, tsdeleteMenuItem });
             cMenuMonitoring.Name = "cMenuMonitoring";
             cMenuMonitoring.Size = new Size(109, 98);
             cMenuMonitoring.Opening += CMenuMonitoringOpening;
