@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Interop.dtmMANAGERSatellite_01;
 using Jigfdt.Fdt100;
+using ObriVan.Views.MonitoringView;
 using PTKDTMInterfacesLib;
 using SchneiderElectric.Cet.FrameDtm;
 using StandInFrame;
@@ -26,10 +28,13 @@ namespace ObriVan.Tests
     {
         public const string CommunicationError = "<ViewData><ControlData tag=\"TAG_MON\" value=\"&lt;Monitoring&gt;Communication Error&lt;/Monitoring&gt;\"/></ViewData>";
 
-        public TestDriver()
+        /// <param name="savedCanvas">The canvas applied at an earlier start, or null for none.</param>
+        public TestDriver(string savedCanvas = null)
         {
             CanvasFile = Path.GetTempFileName();
             File.Delete(CanvasFile);
+            if (savedCanvas != null)
+                File.WriteAllText(CanvasFile, savedCanvas);
             Cet = new CetFrame();
             Inner = new StandInDtm(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data"), CanvasFile, Cet);
         }
@@ -107,6 +112,56 @@ namespace ObriVan.Tests
         public Views.MonitoringView.MonitoringControl Monitoring
         {
             get { return Find<Views.MonitoringView.MonitoringControl>(Ui).FirstOrDefault(); }
+        }
+
+        public TreeView Tree
+        {
+            get { return Private.Get<TreeView>(Monitoring, "treeViewParameters"); }
+        }
+
+        public Panel Canvas
+        {
+            get { return Private.Get<SplitContainer>(Monitoring, "monitoingViewContainer").Panel2; }
+        }
+
+        public List<MonitoringWidget> Widgets
+        {
+            get { return Canvas.Controls.OfType<MonitoringWidget>().ToList(); }
+        }
+
+        /// <summary>The last canvas the UI sent to the driver, as XML.</summary>
+        public XElement LastCanvas
+        {
+            get { return XElement.Parse(Driver.SetValues("SetValue::TAG_MON::MonitoringWidgets").Last()); }
+        }
+
+        public ParameterTreeNode Node(string text)
+        {
+            return Tree.Nodes.Cast<TreeNode>().SelectMany(g => new[] { g }.Concat(g.Nodes.Cast<TreeNode>()))
+                .OfType<ParameterTreeNode>().First(n => n.Text == text);
+        }
+
+        /// <summary>Drops a tree node on the canvas, as the mouse does at the end of a drag.</summary>
+        public void Drop(string nodeText)
+        {
+            var screen = Canvas.PointToScreen(new System.Drawing.Point(40, 40));
+            var data = new DataObject(Node(nodeText));
+            Private.Call(Monitoring, "MonitoingViewContainerPanel2DragDrop", Canvas,
+                new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Move, DragDropEffects.Move));
+        }
+
+        /// <summary>The device goes online and monitoring starts with the canvas as it is.</summary>
+        public void StartMonitoring()
+        {
+            Driver.Inner.GoOnline();
+            // The longest refresh time, so that the timer does not tick on its own during a test.
+            Private.Get<NumericUpDown>(Monitoring, "numSampleRate").Value = 30;
+            Private.Call(Monitoring, "PboStartClick", null, EventArgs.Empty);
+        }
+
+        public bool MonitoringStarted
+        {
+            get { return Private.Get<bool>(Monitoring, "isMonitoringStarted"); }
         }
 
         public static void Pump()
