@@ -233,7 +233,7 @@ namespace MmSoftware.DtmManager.DtmUi.ViewModel
                 this.value = value;
                 this.RefreshValid();
                 this.OnValueChanged();
-                this.RaisePropertyChanged("Value");
+                this.RaisePropertyChanged("Value", () => EqualityComparer<T>.Default.Equals(this.value, value));
             }
         }
 

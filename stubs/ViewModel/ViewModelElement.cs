@@ -72,6 +72,31 @@ namespace MmSoftware.DtmManager.DtmUi.ViewModel
         }
 
         /// <summary>
+        /// Raises PropertyChanged handler by handler while stillCurrent answers true. A handler
+        /// that sets the property again has already told every handler of the newer value, so the
+        /// handlers after it are not told of the older one: each handler hears of each value once.
+        /// </summary>
+        protected void RaisePropertyChanged(string propertyName, Func<bool> stillCurrent)
+        {
+            var handler = this.PropertyChanged;
+            if (handler == null)
+            {
+                return;
+            }
+
+            var args = new PropertyChangedEventArgs(propertyName);
+            foreach (PropertyChangedEventHandler single in handler.GetInvocationList())
+            {
+                if (!stillCurrent())
+                {
+                    return;
+                }
+
+                single(this, args);
+            }
+        }
+
+        /// <summary>
         /// Walks up the Parent chain and returns the first element of the given type, or null.
         /// </summary>
         protected TElement FindAncestor<TElement>() where TElement : ViewModelElement
