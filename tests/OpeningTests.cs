@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Jigfdt.Fdt100;
 using MmSoftware.DtmManager.DtmUi.ViewModel;
@@ -22,6 +23,41 @@ namespace ObriVan.Tests
                 Assert.Equal("Data Set", vm.StatusArea.DataSourceText);
                 Assert.Equal("PT-100 Pressure Transmitter", vm.IdentificationArea.DeviceName);
                 Assert.NotNull(host.Monitoring);
+            }
+        }
+
+        [Fact]
+        public void EachControlAndViewOfTheLayoutBecomesItsViewModelWithItsValueByTag()
+        {
+            using (var host = new Host())
+            {
+                var area = host.Ui.ViewModel.ApplicationArea;
+                Assert.IsType<GenericApplicationViewViewModel>(area.ApplicationViews[0]);
+                var tabs = Assert.IsType<GenericTabbedApplicationViewViewModel>(area.ApplicationViews[1]);
+                Assert.Equal(new[] { "SettingsGeneral", "SettingsCommunication" }, tabs.ApplicationViews.Select(v => v.ApplicationViewId).ToArray());
+
+                var expected = new[]
+                {
+                    Tuple.Create("TAG_FILTER", typeof(TextControlViewModel), "250"),
+                    Tuple.Create("TAG_UNIT", typeof(ComboBoxControlViewModel), "0"),
+                    Tuple.Create("TAG_IP", typeof(IpAddressControlViewModel), "192.168.1.10"),
+                    Tuple.Create("TAG_DEVICETAG", typeof(PackedAsciiControlViewModel), "PT-101"),
+                    Tuple.Create("TAG_STARTMODE", typeof(OptionControlViewModel), "1"),
+                    Tuple.Create("TAG_ALARMMASK", typeof(BitEnumeratedControlViewModel), "5"),
+                    Tuple.Create("TAG_NOTE", typeof(StaticTextControlViewModel), (string)null),
+                    Tuple.Create("TAG_CAPTION", typeof(CaptionControlViewModel), (string)null),
+                    Tuple.Create("TAG_PICTURE", typeof(ImageControlViewModel), (string)null),
+                    Tuple.Create("TAG_RESET", typeof(ButtonControlViewModel), (string)null),
+                };
+                foreach (var control in expected)
+                {
+                    var viewModel = area.FindControlsByTag(control.Item1).Single();
+                    Assert.IsType(control.Item2, viewModel);
+                    if (control.Item3 != null)
+                        Assert.Equal(control.Item3, ((ParameterControlViewModel)viewModel).ConvertValueToString());
+                }
+                Assert.IsType<ValidatorNumericRangeSigned>(((ParameterControlViewModel)area.FindControlsByTag("TAG_FILTER")[0]).Validator);
+                Assert.Equal(7, host.Monitoring.ViewModelElement.ChildModels.Count);
             }
         }
 
