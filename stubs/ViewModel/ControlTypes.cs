@@ -9,9 +9,9 @@ namespace MmSoftware.DtmManager.DtmUi.ViewModel
     using System.Linq;
 
     /// <summary>
-    /// Free text; the driver's string is the value.
+    /// The part the two text controls share: the driver's string is the value.
     /// </summary>
-    public class TextControlViewModel : TypedParameterControlViewModel<string>
+    public abstract class StringControlViewModel : TypedParameterControlViewModel<string>
     {
         private bool autoSize;
         private int stringLength;
@@ -41,34 +41,20 @@ namespace MmSoftware.DtmManager.DtmUi.ViewModel
     }
 
     /// <summary>
+    /// Free text; the driver's string is the value.
+    /// </summary>
+    public class TextControlViewModel : StringControlViewModel
+    {
+    }
+
+    /// <summary>
     /// Text in packed ASCII, which has no lower case letters: lower case is stored upper case.
     /// </summary>
-    public class PackedAsciiControlViewModel : TypedParameterControlViewModel<string>
+    public class PackedAsciiControlViewModel : StringControlViewModel
     {
-        private bool autoSize;
-        private int stringLength;
-
-        public bool AutoSize
-        {
-            get { return this.autoSize; }
-            set { this.SetProperty(ref this.autoSize, value, "AutoSize"); }
-        }
-
-        /// <summary>Maximum number of characters; 0 means no limit.</summary>
-        public int StringLength
-        {
-            get { return this.stringLength; }
-            set { this.SetProperty(ref this.stringLength, value, "StringLength"); }
-        }
-
         public override void ApplyValueFromString(string value)
         {
             this.Value = value == null ? null : value.ToUpperInvariant();
-        }
-
-        public override string ConvertValueToString()
-        {
-            return this.Value;
         }
     }
 

@@ -32,20 +32,7 @@ namespace MmSoftware.DtmManager.DtmUi.ViewModel
         public bool Validate(object value)
         {
             decimal number;
-            var text = value as string;
-            if (text != null)
-            {
-                if (!decimal.TryParse(text.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
-                {
-                    return false;
-                }
-            }
-            else if (!NumberConversion.TryToDecimal(value, out number) || number != decimal.Truncate(number))
-            {
-                return false;
-            }
-
-            return number >= this.Min && number <= this.Max;
+            return NumberConversion.TryReadWhole(value, out number) && number >= this.Min && number <= this.Max;
         }
     }
 
@@ -67,53 +54,49 @@ namespace MmSoftware.DtmManager.DtmUi.ViewModel
         public bool Validate(object value)
         {
             double number;
-            var text = value as string;
-            if (text != null)
-            {
-                if (!double.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out number))
-                {
-                    return false;
-                }
-            }
-            else if (!NumberConversion.TryToDouble(value, out number))
-            {
-                return false;
-            }
-
-            return !double.IsNaN(number) && number >= this.Min && number <= this.Max;
+            return NumberConversion.TryRead(value, out number) && !double.IsNaN(number) && number >= this.Min && number <= this.Max;
         }
     }
 
     internal static class NumberConversion
     {
-        public static bool TryToDecimal(object value, out decimal number)
-        {
-            number = 0;
-            if (!IsNumber(value))
-            {
-                return false;
-            }
+        private delegate bool Parser<T>(string text, NumberStyles styles, IFormatProvider provider, out T number);
 
+        /// <summary>A whole number: a string in integer form, or a number without a fraction.</summary>
+        public static bool TryReadWhole(object value, out decimal number)
+        {
             try
             {
-                number = Convert.ToDecimal(value, CultureInfo.InvariantCulture);
-                return true;
+                return TryRead(value, NumberStyles.Integer, decimal.TryParse, Convert.ToDecimal, out number)
+                    && number == decimal.Truncate(number);
             }
             catch (OverflowException)
             {
+                number = 0;
                 return false;
             }
         }
 
-        public static bool TryToDouble(object value, out double number)
+        public static bool TryRead(object value, out double number)
         {
-            number = 0;
+            return TryRead(value, NumberStyles.Float, double.TryParse, Convert.ToDouble, out number);
+        }
+
+        private static bool TryRead<T>(object value, NumberStyles styles, Parser<T> parse, Func<object, IFormatProvider, T> convert, out T number)
+        {
+            number = default(T);
+            var text = value as string;
+            if (text != null)
+            {
+                return parse(text.Trim(), styles, CultureInfo.InvariantCulture, out number);
+            }
+
             if (!IsNumber(value))
             {
                 return false;
             }
 
-            number = Convert.ToDouble(value, CultureInfo.InvariantCulture);
+            number = convert(value, CultureInfo.InvariantCulture);
             return true;
         }
 

@@ -47,14 +47,10 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
             ReleaseViewModelElement();
             ViewModelElement = viewModelElement;
             ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
-            var vm = viewModelElement;
-            UiThread.Run(this, delegate
+            UiThread.RunFor(this, vm =>
             {
-                if (ReferenceEquals(vm, ViewModelElement))
-                {
-                    BuildButtons();
-                    _helpButton.Visible = vm.ShowHelpButton;
-                }
+                BuildButtons();
+                _helpButton.Visible = vm.ShowHelpButton;
             });
         }
 
@@ -77,25 +73,14 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (keyData == Keys.F1 && HelpKey.RequestHelp(this))
-            {
-                return true;
-            }
-
-            return base.ProcessCmdKey(ref msg, keyData);
+            return (keyData == Keys.F1 && HelpKey.RequestHelp(this)) || base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var vm = ViewModelElement;
             var name = e.PropertyName;
-            UiThread.Run(this, delegate
+            UiThread.RunFor(this, vm =>
             {
-                if (!ReferenceEquals(vm, ViewModelElement))
-                {
-                    return;
-                }
-
                 var all = string.IsNullOrEmpty(name);
                 if (all || name == "StandardButtons")
                 {

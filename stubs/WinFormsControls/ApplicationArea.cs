@@ -70,25 +70,14 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (keyData == Keys.F1 && HelpKey.RequestHelp(this))
-            {
-                return true;
-            }
-
-            return base.ProcessCmdKey(ref msg, keyData);
+            return (keyData == Keys.F1 && HelpKey.RequestHelp(this)) || base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var vm = ViewModelElement;
             var name = e.PropertyName;
-            UiThread.Run(this, delegate
+            UiThread.RunFor(this, vm =>
             {
-                if (!ReferenceEquals(vm, ViewModelElement))
-                {
-                    return;
-                }
-
                 if (string.IsNullOrEmpty(name) || name == "ApplicationViews")
                 {
                     // Views that left the area are dropped; the others keep their built control.

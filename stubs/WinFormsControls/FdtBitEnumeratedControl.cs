@@ -1,22 +1,14 @@
 // Stand-in for FdtBitEnumeratedControl of MmSoftware.DtmManager.DtmUi.WinFormsControls: a check box
 // per named bit of a BitEnumeratedControlViewModel; ticking one writes the new number back.
-using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using MmSoftware.DtmManager.DtmUi.ViewModel;
 
 namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
 {
-    public class FdtBitEnumeratedControl : FdtControlBase<BitEnumeratedControlViewModel>
+    public class FdtBitEnumeratedControl : FdtButtonListControlBase<BitEnumeratedControlViewModel>
     {
-        private readonly Panel _panel;
         private readonly ToolTip _bitToolTip = new ToolTip();
-
-        public FdtBitEnumeratedControl()
-        {
-            _panel = new Panel { Name = "_panel" };
-            SetEditor(_panel);
-        }
 
         protected override void UpdateProperty(string propertyName)
         {
@@ -24,7 +16,7 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
             var all = string.IsNullOrEmpty(propertyName);
             if (vm != null && (all || propertyName == "BitEnumerators"))
             {
-                RebuildCheckBoxes(vm);
+                RebuildButtons(vm.BitEnumerators, CreateCheckBox);
             }
 
             base.UpdateProperty(propertyName);
@@ -35,7 +27,7 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
 
             if (all || propertyName == "BitEnumerators" || propertyName == "Value")
             {
-                foreach (CheckBox box in _panel.Controls)
+                foreach (CheckBox box in Buttons)
                 {
                     var bit = (BitEnumeratorViewModel)box.Tag;
                     box.Checked = bit.Value != 0 && (vm.Value & bit.Value) == bit.Value;
@@ -43,39 +35,12 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
             }
         }
 
-        protected override Color DefaultEditorBackColor
+        private ButtonBase CreateCheckBox(BitEnumeratorViewModel bit)
         {
-            get { return SystemColors.Control; }
-        }
-
-        protected override Size GetEditorDefaultSize()
-        {
-            return new Size(EditorWidth, System.Math.Max(1, _panel.Controls.Count) * LineHeight);
-        }
-
-        private void RebuildCheckBoxes(BitEnumeratedControlViewModel vm)
-        {
-            foreach (Control old in _panel.Controls)
-            {
-                old.Dispose();
-            }
-
-            _panel.Controls.Clear();
-            var y = 0;
-            foreach (var bit in vm.BitEnumerators)
-            {
-                var box = new CheckBox
-                {
-                    Text = bit.Label ?? string.Empty,
-                    Tag = bit,
-                    Location = new Point(0, y),
-                    Size = new Size(EditorWidth, LineHeight - 2)
-                };
-                _bitToolTip.SetToolTip(box, bit.Tooltip ?? string.Empty);
-                box.CheckedChanged += HandleCheckedChanged;
-                _panel.Controls.Add(box);
-                y += LineHeight;
-            }
+            var box = new CheckBox { Text = bit.Label ?? string.Empty };
+            _bitToolTip.SetToolTip(box, bit.Tooltip ?? string.Empty);
+            box.CheckedChanged += HandleCheckedChanged;
+            return box;
         }
 
         private void HandleCheckedChanged(object sender, System.EventArgs e)

@@ -17,15 +17,8 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
             SetEditor(_comboBox);
         }
 
-        protected override void UpdateProperty(string propertyName)
+        protected override void UpdateEditor(ComboBoxControlViewModel vm, string propertyName)
         {
-            base.UpdateProperty(propertyName);
-            var vm = ViewModelElement;
-            if (vm == null)
-            {
-                return;
-            }
-
             var all = string.IsNullOrEmpty(propertyName);
             if (all || propertyName == "Choices")
             {

@@ -185,6 +185,16 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
             {
                 ArrangeChildren();
             }
+
+            UpdateEditor(vm, propertyName);
+        }
+
+        /// <summary>
+        /// Shows one changed property (null or empty: all of them) in the editor; called at the end
+        /// of UpdateProperty while an element is attached.
+        /// </summary>
+        protected virtual void UpdateEditor(TViewModel vm, string propertyName)
+        {
         }
 
         /// <summary>The editor's back colour while its value is valid.</summary>
@@ -303,14 +313,7 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
         /// </summary>
         protected void RunUpdateOnUiThread(string propertyName)
         {
-            var vm = ViewModelElement;
-            UiThread.Run(this, delegate
-            {
-                if (ReferenceEquals(ViewModelElement, vm))
-                {
-                    RunUpdate(propertyName);
-                }
-            });
+            UiThread.RunFor(this, vm => RunUpdate(propertyName));
         }
 
         private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -11,10 +11,5 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
         {
             TextBox.CharacterCasing = CharacterCasing.Upper;
         }
-
-        protected override int GetMaxLength()
-        {
-            return ViewModelElement == null ? 0 : ViewModelElement.StringLength;
-        }
     }
 }

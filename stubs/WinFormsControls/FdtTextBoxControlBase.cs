@@ -27,21 +27,15 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
             get { return _textBox; }
         }
 
-        /// <summary>Maximum number of characters; 0 for none.</summary>
+        /// <summary>Maximum number of characters (a text view model's StringLength); 0 for none.</summary>
         protected virtual int GetMaxLength()
         {
-            return 0;
+            var text = ViewModelElement as StringControlViewModel;
+            return text == null ? 0 : text.StringLength;
         }
 
-        protected override void UpdateProperty(string propertyName)
+        protected override void UpdateEditor(TViewModel vm, string propertyName)
         {
-            base.UpdateProperty(propertyName);
-            var vm = ViewModelElement;
-            if (vm == null)
-            {
-                return;
-            }
-
             var all = string.IsNullOrEmpty(propertyName);
             if (all || propertyName == "Value")
             {

@@ -6,9 +6,5 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
 {
     public class FdtTextControl : FdtTextBoxControlBase<TextControlViewModel>
     {
-        protected override int GetMaxLength()
-        {
-            return ViewModelElement == null ? 0 : ViewModelElement.StringLength;
-        }
     }
 }

@@ -63,15 +63,9 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
 
         private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var vm = ViewModelElement;
             var name = e.PropertyName;
-            UiThread.Run(this, delegate
+            UiThread.RunFor(this, vm =>
             {
-                if (!ReferenceEquals(vm, ViewModelElement))
-                {
-                    return;
-                }
-
                 if (string.IsNullOrEmpty(name) || name == "Controls")
                 {
                     BuildControls();

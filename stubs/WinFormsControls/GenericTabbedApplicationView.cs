@@ -75,11 +75,10 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
 
         private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var vm = ViewModelElement;
             var name = e.PropertyName;
-            UiThread.Run(this, delegate
+            UiThread.RunFor(this, vm =>
             {
-                if (ReferenceEquals(vm, ViewModelElement) && (string.IsNullOrEmpty(name) || name == "ApplicationViews"))
+                if (string.IsNullOrEmpty(name) || name == "ApplicationViews")
                 {
                     BuildTabs();
                 }

@@ -41,14 +41,7 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
             ReleaseViewModelElement();
             ViewModelElement = viewModelElement;
             ViewModelElement.PropertyChanged += HandleNavigationPropertyChanged;
-            var vm = viewModelElement;
-            UiThread.Run(this, delegate
-            {
-                if (ReferenceEquals(vm, ViewModelElement))
-                {
-                    BuildTree();
-                }
-            });
+            UiThread.RunFor(this, vm => BuildTree());
         }
 
         public void ReleaseViewModelElement()
@@ -63,25 +56,14 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if (keyData == Keys.F1 && HelpKey.RequestHelp(this))
-            {
-                return true;
-            }
-
-            return base.ProcessCmdKey(ref msg, keyData);
+            return (keyData == Keys.F1 && HelpKey.RequestHelp(this)) || base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void HandleNavigationPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var vm = ViewModelElement;
             var name = e.PropertyName;
-            UiThread.Run(this, delegate
+            UiThread.RunFor(this, vm =>
             {
-                if (!ReferenceEquals(vm, ViewModelElement))
-                {
-                    return;
-                }
-
                 if (string.IsNullOrEmpty(name) || name == "RootElements")
                 {
                     BuildTree();

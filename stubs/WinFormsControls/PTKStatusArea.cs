@@ -66,7 +66,7 @@ namespace PTKGenericCommonUI.Helpers
             ReleaseViewModelElement();
             ViewModelElement = viewModelElement;
             ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
-            ScheduleUpdate(viewModelElement);
+            ScheduleUpdate();
         }
 
         public void ReleaseViewModelElement()
@@ -80,27 +80,19 @@ namespace PTKGenericCommonUI.Helpers
 
         private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            ScheduleUpdate(ViewModelElement);
+            ScheduleUpdate();
         }
 
         /// <summary>
         /// Shows the view model's current texts; a change from a pool thread is moved to the UI
         /// thread first.
         /// </summary>
-        private void ScheduleUpdate(StatusAreaViewModel vm)
+        private void ScheduleUpdate()
         {
-            if (vm == null)
+            if (ViewModelElement != null)
             {
-                return;
+                UiThread.RunFor(this, UpdateTexts);
             }
-
-            UiThread.Run(this, delegate
-            {
-                if (ReferenceEquals(vm, ViewModelElement))
-                {
-                    UpdateTexts(vm);
-                }
-            });
         }
 
         private void UpdateTexts(StatusAreaViewModel vm)

@@ -3,6 +3,7 @@
 // thread that owns the window handle.
 using System;
 using System.Windows.Forms;
+using MmSoftware.DtmManager.DtmUi.ViewModel;
 
 namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
 {
@@ -45,6 +46,22 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
             }
 
             action();
+        }
+
+        /// <summary>
+        /// Runs the action as Run does, with the element the area shows now, unless by then the
+        /// area shows another one.
+        /// </summary>
+        public static void RunFor<T>(IDtmUiArea<T> area, Action<T> action) where T : ViewModelElement
+        {
+            var vm = area.ViewModelElement;
+            Run(area as Control, delegate
+            {
+                if (ReferenceEquals(vm, area.ViewModelElement))
+                {
+                    action(vm);
+                }
+            });
         }
     }
 }

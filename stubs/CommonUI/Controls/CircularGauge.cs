@@ -4,7 +4,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Windows.Forms;
 
 namespace PTKGenericCommonUI.Controls
 {
@@ -13,14 +12,8 @@ namespace PTKGenericCommonUI.Controls
         private const float StartAngle = 150;
         private const float SweepAngle = 240;
 
-        protected override void OnPaint(PaintEventArgs e)
+        protected override void PaintDisplay(Graphics g, int width, int height)
         {
-            base.OnPaint(e);
-            Graphics g = e.Graphics;
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-
-            int width = ClientSize.Width;
-            int height = ClientSize.Height;
             // The arc reaches half a radius below the centre at its ends; a line of limit text
             // goes below that.
             float radius = Math.Min((width - 24) / 2f, (height - 24) / 1.5f);
@@ -33,11 +26,9 @@ namespace PTKGenericCommonUI.Controls
             float arcRadius = radius - thickness / 2;
             RectangleF arcBounds = new RectangleF(center.X - arcRadius, center.Y - arcRadius, 2 * arcRadius, 2 * arcRadius);
 
-            double value = 0;
-            bool showValue = !IsInvalid && TryParse(CurrentVal.Length == 0 ? "0" : CurrentVal, out value);
             double min, max;
-            GetRange(value, out min, out max);
-            float fraction = Fraction(value, min, max);
+            float fraction;
+            bool showValue = GetReading(out min, out max, out fraction);
 
             using (Pen track = new Pen(Color.Gainsboro, thickness))
             {
@@ -89,14 +80,7 @@ namespace PTKGenericCommonUI.Controls
 
             // Value and unit, or the invalid text, in the opening of the arc below the hub, over the needle.
             RectangleF textBounds = new RectangleF(center.X - radius * 0.7f, center.Y + radius * 0.16f, radius * 1.4f, radius * 0.4f);
-            if (IsInvalid)
-            {
-                DrawFitted(g, InvalidText, family, FontStyle.Bold, textBounds.Height * 0.75f, textBounds, Color.Firebrick, StringAlignment.Center);
-            }
-            else
-            {
-                DrawFitted(g, ValueWithUnit, family, FontStyle.Bold, textBounds.Height * 0.75f, textBounds, Color.Black, StringAlignment.Center);
-            }
+            DrawValue(g, textBounds.Height * 0.75f, textBounds);
         }
 
         private static PointF PointAt(PointF center, float distance, float angle)

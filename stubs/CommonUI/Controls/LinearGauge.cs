@@ -3,21 +3,13 @@
 // marked there, and the invalid text in place of the value while it is invalid.
 using System;
 using System.Drawing;
-using System.Drawing.Drawing2D;
-using System.Windows.Forms;
 
 namespace PTKGenericCommonUI.Controls
 {
     public class LinearGauge : MonitoringDisplay
     {
-        protected override void OnPaint(PaintEventArgs e)
+        protected override void PaintDisplay(Graphics g, int width, int height)
         {
-            base.OnPaint(e);
-            Graphics g = e.Graphics;
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-
-            int width = ClientSize.Width;
-            int height = ClientSize.Height;
             const float margin = 10;
             float barWidth = width - 2 * margin;
             if (barWidth < 10 || height < 40)
@@ -25,23 +17,14 @@ namespace PTKGenericCommonUI.Controls
                 return;
             }
 
-            double value = 0;
-            bool showValue = !IsInvalid && TryParse(CurrentVal.Length == 0 ? "0" : CurrentVal, out value);
             double min, max;
-            GetRange(value, out min, out max);
-            float fraction = Fraction(value, min, max);
+            float fraction;
+            bool showValue = GetReading(out min, out max, out fraction);
             FontFamily family = FontFamily.GenericSansSerif;
 
             // Value and unit, or the invalid text, in the upper third.
             RectangleF textBounds = new RectangleF(margin, 4, barWidth, height * 0.33f);
-            if (IsInvalid)
-            {
-                DrawFitted(g, InvalidText, family, FontStyle.Bold, textBounds.Height * 0.6f, textBounds, Color.Firebrick, StringAlignment.Center);
-            }
-            else
-            {
-                DrawFitted(g, ValueWithUnit, family, FontStyle.Bold, textBounds.Height * 0.6f, textBounds, Color.Black, StringAlignment.Center);
-            }
+            DrawValue(g, textBounds.Height * 0.6f, textBounds);
 
             // The bar, with ticks at each quarter above it.
             float barHeight = Math.Max(8, height * 0.14f);

@@ -3,6 +3,7 @@
 // limits, unit and invalid text that MonitoringWidget hands them, and forward mouse presses.
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Windows.Forms;
 
@@ -113,6 +114,16 @@ namespace PTKGenericCommonUI.Controls
             MouseDownHandler?.Invoke(this, e);
         }
 
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            PaintDisplay(e.Graphics, ClientSize.Width, ClientSize.Height);
+        }
+
+        /// <summary>Draws the display (anti-aliased) into its client area of the given size.</summary>
+        protected abstract void PaintDisplay(Graphics g, int width, int height);
+
         /// <summary>The value text with the unit, e.g. "12.5 mA".</summary>
         protected string ValueWithUnit
         {
@@ -135,11 +146,15 @@ namespace PTKGenericCommonUI.Controls
         }
 
         /// <summary>
-        /// The range to draw: the limits that parse, and for a missing one a round number
-        /// (1, 2 or 5 times a power of ten) that takes in both zero and the value.
+        /// What a gauge draws: the range, where the value lies in it (from 0 to 1), and whether the
+        /// value is shown (not while invalid nor when it is no number, then taken as 0). The range:
+        /// the limits that parse, and for a missing one a round number (1, 2 or 5 times a power of
+        /// ten) that takes in both zero and the value.
         /// </summary>
-        protected void GetRange(double value, out double min, out double max)
+        protected bool GetReading(out double min, out double max, out float fraction)
         {
+            double value = 0;
+            bool showValue = !IsInvalid && TryParse(currentVal.Length == 0 ? "0" : currentVal, out value);
             bool hasMin = TryParse(minVal, out min);
             bool hasMax = TryParse(maxVal, out max);
             if (!hasMin)
@@ -165,10 +180,12 @@ namespace PTKGenericCommonUI.Controls
             {
                 max = min + (min == 0 ? 100 : Math.Abs(min));
             }
+            fraction = Fraction(value, min, max);
+            return showValue;
         }
 
         /// <summary>Where value lies between min and max, from 0 to 1.</summary>
-        protected static float Fraction(double value, double min, double max)
+        private static float Fraction(double value, double min, double max)
         {
             double fraction = (value - min) / (max - min);
             if (double.IsNaN(fraction))
@@ -182,6 +199,13 @@ namespace PTKGenericCommonUI.Controls
         protected static string LimitText(string given, double computed)
         {
             return string.IsNullOrEmpty(given) ? computed.ToString("G4", CultureInfo.InvariantCulture) : given;
+        }
+
+        /// <summary>The value with its unit, or the invalid text in red, centred in bounds in bold.</summary>
+        protected void DrawValue(Graphics g, float maxHeight, RectangleF bounds)
+        {
+            DrawFitted(g, IsInvalid ? InvalidText : ValueWithUnit, FontFamily.GenericSansSerif, FontStyle.Bold, maxHeight, bounds,
+                IsInvalid ? Color.Firebrick : Color.Black, StringAlignment.Center);
         }
 
         /// <summary>

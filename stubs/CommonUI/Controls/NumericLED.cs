@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Text.RegularExpressions;
-using System.Windows.Forms;
 
 namespace PTKGenericCommonUI.Controls
 {
@@ -53,13 +52,9 @@ namespace PTKGenericCommonUI.Controls
             }
         }
 
-        protected override void OnPaint(PaintEventArgs e)
+        protected override void PaintDisplay(Graphics g, int width, int height)
         {
-            base.OnPaint(e);
-            Graphics g = e.Graphics;
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-
-            RectangleF panel = new RectangleF(6, 6, ClientSize.Width - 12, ClientSize.Height - 12);
+            RectangleF panel = new RectangleF(6, 6, width - 12, height - 12);
             if (panel.Width < 20 || panel.Height < 20)
             {
                 return;
