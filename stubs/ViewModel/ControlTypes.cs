@@ -331,13 +331,6 @@ namespace MmSoftware.DtmManager.DtmUi.ViewModel
             return this.Value;
         }
 
-        /// <summary>The four numbers of the address, or null when the value is no IPv4 address.</summary>
-        public byte[] GetOctets()
-        {
-            byte[] octets;
-            return TryParseOctets(this.Value, out octets) ? octets : null;
-        }
-
         protected override bool CheckValue()
         {
             byte[] octets;

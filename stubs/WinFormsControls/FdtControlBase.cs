@@ -56,16 +56,6 @@ namespace MmSoftware.DtmManager.DtmUi.WinFormsControls
         /// </summary>
         protected bool Updating { get; private set; }
 
-        protected Label LabelControl
-        {
-            get { return _label; }
-        }
-
-        protected Control Editor
-        {
-            get { return _editor; }
-        }
-
         /// <summary>
         /// Whether the label sits left of the editor (false: the label is hidden, e.g. a button).
         /// </summary>
