@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Interop.dtmMANAGERSatellite_01;
@@ -158,9 +160,25 @@ namespace ObriVan.Tests
         [Theory]
         [InlineData("numericRange", "-10", "100", "-10", "101", typeof(ValidatorNumericRangeSigned))]
         [InlineData("numericRange_double", "0.6", "0.9", "0.75", "0.95", typeof(ValidatorNumericRangeDouble))]
+        [InlineData("numericRange_double", "0.6", "0.9", "0.75", "0.95", typeof(ValidatorNumericRangeDouble), "de-DE")]
         [InlineData("stringLength", "0", "4", "123456", null, null)]
         [InlineData(null, null, null, "123456", null, null)]
-        public void CreateValidatorBuildsTheValidatorOfTheLayoutType(string type, string min, string max, string inside, string outside, Type expected)
+        public void CreateValidatorBuildsTheValidatorOfTheLayoutType(string type, string min, string max, string inside, string outside, Type expected, string culture = null)
+        {
+            var previous = Thread.CurrentThread.CurrentCulture;
+            if (culture != null)
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+            try
+            {
+                CreateValidator(type, min, max, inside, outside, expected);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previous;
+            }
+        }
+
+        private static void CreateValidator(string type, string min, string max, string inside, string outside, Type expected)
         {
             var mapper = new ViewModelMapper(new DtmUiViewModel(), null).ControlMappers.GetByLayoutType(typeof(FdtTextControlInfo));
             var layout = new FdtTextControlInfo { Tag = "TAG_FILTER", Validator = type == null ? null : new ValidatorInfo { Type = type, Min = min, Max = max } };
@@ -175,6 +193,26 @@ namespace ObriVan.Tests
                 control.ApplyValueFromString(outside);
                 Assert.False(control.Valid);
             }
+        }
+
+        public class OptionalValues
+        {
+            public OptionalAttribute<int> First;
+            public OptionalAttribute<int> Second;
+            public string After;
+        }
+
+        [Fact]
+        public void OptionalAttributeReadsTheElementsTextOrNilAndTheElementsAfterIt()
+        {
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(OptionalValues));
+            var read = (OptionalValues)serializer.Deserialize(new System.IO.StringReader(
+                "<OptionalValues><First>5</First><Second nil=\"true\" /><After>end</After></OptionalValues>"));
+
+            Assert.True(read.First.HasValue);
+            Assert.Equal(5, read.First.Value);
+            Assert.False(read.Second.HasValue);
+            Assert.Equal("end", read.After);
         }
 
         [Fact]

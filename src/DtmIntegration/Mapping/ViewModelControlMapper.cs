@@ -70,7 +70,8 @@ namespace ObriVan.DtmIntegration.Mapping
         /// <summary>
         /// Returns null for a missing validator or an unknown type; Min and Max go through Convert,
         /// so text like "-10" and "100" gives the range -10..100, and text that is not a number
-        /// throws FormatException.
+        /// throws FormatException. Double bounds are read with the invariant culture, as the
+        /// layout XML writes them, so "0.5" is one half on every machine.
         /// </summary>
         protected IValidator CreateValidator(ValidatorInfo validatorInfo)
         {
@@ -90,8 +91,8 @@ namespace ObriVan.DtmIntegration.Mapping
 
             else if (validatorInfo.Type == "numericRange_double")
             {
-                var min = System.Convert.ToDouble(validatorInfo.Min);
-                var max = System.Convert.ToDouble(validatorInfo.Max);
+                var min = System.Convert.ToDouble(validatorInfo.Min, System.Globalization.CultureInfo.InvariantCulture);
+                var max = System.Convert.ToDouble(validatorInfo.Max, System.Globalization.CultureInfo.InvariantCulture);
 
                 result = new ValidatorNumericRangeDouble(min, max);
             }

@@ -22,15 +22,17 @@ namespace ObriVan.DtmIntegration.XmlEntities
     void IXmlSerializable.ReadXml(XmlReader reader)
     {
       // Only the exact attribute text "true" marks the value as missing.
+      // Either way the reader ends past the element, so the elements after it are read too.
       if (reader.GetAttribute("nil") == "true")
       {
         this.HasValue = false;
+        reader.Skip();
       }
       else
       {
-        // Convert.ChangeType uses the current culture and throws when the text does not fit
-        // TBaseType.
-        this.Value = (TBaseType)Convert.ChangeType(reader.Value, typeof(TBaseType));
+        // The element's text is the value. Convert.ChangeType uses the current culture and
+        // throws when the text does not fit TBaseType.
+        this.Value = (TBaseType)Convert.ChangeType(reader.ReadElementContentAsString(), typeof(TBaseType));
         this.HasValue = true;
       }
     }
