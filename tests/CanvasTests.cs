@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ObriVan.Views.MonitoringView;
+using PTKGenericCommonUI.Controls;
 using Xunit;
 
 namespace ObriVan.Tests
@@ -20,26 +21,50 @@ namespace ObriVan.Tests
             var parameters = new XElement("Parameters",
                 new XElement("ParamGroup", new XAttribute("UniqueID", "G2"), new XAttribute("Name", "Second"),
                     Par("P_Z", "Zeta", "REAL"), Par("P_A", "Alpha", "INT"), Par("P_S", "Record", "struct"), Par("P_U", "Untyped", "")),
-                new XElement("ParamGroup", new XAttribute("UniqueID", "G1"), new XAttribute("Name", "First"), Par("P_B", "Beta", "UINT")),
+                new XElement("ParamGroup", new XAttribute("UniqueID", "G1"), new XAttribute("Name", "First"), Par("P_B", "Beta", "UINT"),
+                    new XElement("ParamGroup", new XAttribute("UniqueID", "G1N"), new XAttribute("Name", "Nested structs"), Par("P_N", "Nested", "struct"))),
                 new XElement("ParamGroup", new XAttribute("UniqueID", "G3"), new XAttribute("Name", "Only structs"), Par("P_T", "Other", "struct")));
-            var driver = new TestDriver();
-            driver.Answers["MonitoringDataSet"] = new XElement("ViewData", new XElement("ControlData",
-                new XAttribute("tag", "TAG_MON"), new XAttribute("value", parameters.ToString()))).ToString();
-
-            using (var host = new Host(driver))
+            using (var host = new Host(DriverWith(parameters)))
             {
                 var groups = host.Tree.Nodes.Cast<TreeNode>().ToArray();
                 Assert.Equal(new[] { "First", "Second" }, groups.Select(g => g.Text).ToArray());
+                Assert.Equal(new[] { "Beta" }, groups[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
                 Assert.Equal(new[] { "Alpha", "Zeta" }, groups[1].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
                 Assert.Equal(new[] { "P_A", "P_B", "P_Z" }, host.Monitoring.ViewModelElement.ChildModels.Select(m => m.Tag).OrderBy(t => t).ToArray());
             }
         }
 
-        private static XElement Par(string id, string name, string type)
+        private static XElement Par(string id, string name, string type, string choices = "", string unit = "", string max = "10", string scale = "1")
         {
             return new XElement("Par", new XAttribute("Id", id), new XAttribute("Name", name), new XAttribute("Type", type),
-                new XAttribute("Choices", ""), new XAttribute("DefVal", "0"), new XAttribute("Unit", ""), new XAttribute("Min", "0"),
-                new XAttribute("Max", "10"), new XAttribute("Scale", "1"), new XAttribute("Desc", ""));
+                new XAttribute("Choices", choices), new XAttribute("DefVal", "0"), new XAttribute("Unit", unit), new XAttribute("Min", "0"),
+                new XAttribute("Max", max), new XAttribute("Scale", scale), new XAttribute("Desc", ""));
+        }
+
+        private static TestDriver DriverWith(XElement parameters)
+        {
+            var driver = new TestDriver();
+            driver.Answers["MonitoringDataSet"] = new XElement("ViewData", new XElement("ControlData",
+                new XAttribute("tag", "TAG_MON"), new XAttribute("value", parameters.ToString()))).ToString();
+            return driver;
+        }
+
+        [Fact]
+        public void ADroppedWidgetShowsTheScaledLimitsAndTheUnit()
+        {
+            var parameters = new XElement("Parameters", new XElement("ParamGroup", new XAttribute("UniqueID", "G1"), new XAttribute("Name", "First"),
+                Par("P_SMALL", "Small", "INT", max: "1000000", scale: "0.00001"), Par("P_MODE", "Mode", "INT", "{Off:On}{0:1}", "rpm")));
+            using (var host = new Host(DriverWith(parameters)))
+            {
+                host.Drop("Small");
+                host.Drop("Mode");
+
+                var small = host.Widgets.Single(w => (string)w.Tag == "P_SMALL");
+                var led = (NumericLED)Private.Get<Panel>(small, "pnlMiddle").Controls[0];
+                Assert.Equal("0.000", led.MinVal);
+                Assert.Equal("10.000", led.MaxVal);
+                Assert.Equal("rpm", host.Widgets.Single(w => (string)w.Tag == "P_MODE").UnitName);
+            }
         }
 
         [Fact]

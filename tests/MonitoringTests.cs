@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Interop.dtmMANAGERSatellite_01;
@@ -80,10 +81,24 @@ namespace ObriVan.Tests
                 for (int i = 0; i < 3; i++)
                     Tick(host);
                 Assert.True(host.MonitoringStarted);
-                Tick(host);
+                // The fourth on the pool thread, as the timer raises it: the stop reaches the
+                // labels through the UI thread.
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    var tick = Task.Run(() => Tick(host));
+                    while (!tick.IsCompleted)
+                        Application.DoEvents();
+                    Assert.Null(tick.Exception);
+                }
+                finally
+                {
+                    Control.CheckForIllegalCrossThreadCalls = false;
+                }
 
                 Assert.False(host.MonitoringStarted);
                 Assert.Equal("Communication Error", Private.Get<Label>(host.Monitoring, "lbl_MonitoringState").Text);
+                Assert.Equal(DeviceDiagnosisState.Idle, host.Ui.ViewModel.StatusArea.DeviceDiagnosisState);
             }
         }
 

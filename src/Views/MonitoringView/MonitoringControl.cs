@@ -443,8 +443,17 @@ namespace ObriVan.Views.MonitoringView
                 }
             }
         }
+        /// <summary>
+        /// Called from the timer thread with each response, so the call is marshalled to the UI
+        /// thread first.
+        /// </summary>
         private void DisplayError(String p)
         {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<String>(DisplayError), new object[] { p });
+                return;
+            }
             if (string.IsNullOrEmpty(p))
             {
                 count = 0;
@@ -562,12 +571,11 @@ namespace ObriVan.Views.MonitoringView
                         rootNode.Nodes.Add(node);
                     }
                     CreateNodesRecursive(val.ChildNodes, node);
-                    // A group that ends up with no children is removed. The removal targets the
-                    // top-level collection, so it affects only groups that were added at the top
-                    // level.
+                    // A group that ends up with no children is removed from the level it was added
+                    // to, so nested groups go too.
                     if (node.Nodes.Count == 0)
                     {
-                        treeViewParameters.Nodes.Remove(node);
+                        node.Remove();
                     }
                 }
                 // This reads val.Name without the null check used for groups, so every child node
@@ -708,7 +716,11 @@ namespace ObriVan.Views.MonitoringView
 
                     graphics.DrawImage(Resources.Parameter, 0, 0);
 
-                    graphics.DrawString(treeNode.Text, treeViewParameters.Font, new SolidBrush(treeViewParameters.ForeColor), treeViewParameters.Indent, 1);
+                    using (var textBrush = new SolidBrush(treeViewParameters.ForeColor))
+                    {
+                        graphics.DrawString(treeNode.Text, treeViewParameters.Font, textBrush, treeViewParameters.Indent, 1);
+                    }
+                    graphics.Dispose();
 
                     imageListDrag.Images.Add(returnBitmap);
 
@@ -736,7 +748,9 @@ namespace ObriVan.Views.MonitoringView
 
         private void MonitoingViewContainerPanel2DragEnter(object sender, DragEventArgs e)
         {
-            DragHelper.ImageList_DragEnter(monitoingViewContainer.Panel2.Handle, e.X - monitoingViewContainer.Panel2.Left, e.Y - monitoingViewContainer.Panel2.Top);
+            // Screen coordinates, converted as in DragOver.
+            Point clientPoint = PointToClient(new Point(e.X, e.Y));
+            DragHelper.ImageList_DragEnter(monitoingViewContainer.Panel2.Handle, clientPoint.X - monitoingViewContainer.Panel2.Left, clientPoint.Y - monitoingViewContainer.Panel2.Top);
         }
 
         private void MonitoingViewContainerPanel2MouseClick(object sender, MouseEventArgs e)
@@ -1016,11 +1030,9 @@ namespace ObriVan.Views.MonitoringView
 
                     // A cancel event from the controller stops monitoring through
                     // PboStopClickOnCancel. That handler does nothing when monitoring is not
-                    // running.
-                    EventThrower.ThrowEvent += delegate (object s, EventArgs args)
-                    {
-                        PboStopClickOnCancel(buttonStop, null);
-                    };
+                    // running. It is taken off first, so each press leaves it subscribed once.
+                    EventThrower.ThrowEvent -= PboStopClickOnCancel;
+                    EventThrower.ThrowEvent += PboStopClickOnCancel;
                 }
             }
             if (monitoingViewContainer.Panel2.Controls.Count < 1)
@@ -1095,10 +1107,15 @@ namespace ObriVan.Views.MonitoringView
         /// <summary>
         /// Stops polling and restores the idle state in this control and in the shared status area.
         /// It is also called from the timer thread and from error handling, with null or buttonStop
-        /// as sender.
+        /// as sender, so the call is marshalled to the UI thread first.
         /// </summary>
         private void PboStopClick(object sender, EventArgs e)
         {
+            if (InvokeRequired)
+            {
+                Invoke(new EventHandler(PboStopClick), new object[] { sender, e });
+                return;
+            }
             this.PauseTimer();
             EnableControls(true);
             isMonitoringStarted = false;

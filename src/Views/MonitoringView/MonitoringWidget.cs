@@ -230,7 +230,7 @@ namespace ObriVan.Views.MonitoringView
                     NumericLED numericLED = (pnlMiddle.Controls[0] as NumericLED);
                     if (numericLED != null)
                     {
-                        numericLED.MinVal = _mMaxValue;
+                        numericLED.MaxVal = _mMaxValue;
                     }
                 }
             }
@@ -564,10 +564,10 @@ namespace ObriVan.Views.MonitoringView
 
         private void MonitoringControlPaint(object sender, PaintEventArgs e)
         {
-            // One pixel is taken off the width and height so the right and bottom edges of the
-            // border fall inside the clipped area.
-            e.Graphics.DrawRectangle(Pens.GreenYellow, e.ClipRectangle.Left,
-            e.ClipRectangle.Top, e.ClipRectangle.Width - 1, e.ClipRectangle.Height - 1);
+            // The border follows the tile's edge, whatever part is repainted. One pixel is taken
+            // off the width and height so the right and bottom edges fall inside the tile.
+            e.Graphics.DrawRectangle(Pens.GreenYellow, ClientRectangle.Left,
+            ClientRectangle.Top, ClientRectangle.Width - 1, ClientRectangle.Height - 1);
         }
 
         private void PictureBox1_Click(object sender, EventArgs e)
@@ -587,7 +587,10 @@ namespace ObriVan.Views.MonitoringView
             foreach (Control control in pnlMiddle.Controls)
             {
                 if (control is CircularGauge || control is LinearGauge || control is NumericLED)
+                {
                     pnlMiddle.Controls.Remove(control);
+                    control.Dispose();
+                }
             }
         }
 
@@ -664,6 +667,7 @@ namespace ObriVan.Views.MonitoringView
             double scalingFactor = 1;
             WidgetType = controlType;
             RemoveControl();
+            pnlMiddle.MouseDown -= FrameControl1_MouseDown;
             pnlMiddle.MouseDown += FrameControl1_MouseDown;
             try
             {
@@ -919,10 +923,9 @@ namespace ObriVan.Views.MonitoringView
 
                 decimal currentVal = 0;
                 decimal.TryParse(ViewModelElement.Value, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, CultureInfo.InvariantCulture, out currentVal);
-                // On a full refresh, a value that is zero, negative or unparseable (TryParse
-                // leaves 0) is shown raw and unscaled. Every later update goes through
-                // GetDisplayValue.
-                if ((String.IsNullOrEmpty(propertyName)) && currentVal <= 0)//while creating parameter if updted value is 0 in that case show value as it is. 
+                // On a full refresh, a value that is zero or unparseable (TryParse leaves 0) is
+                // shown raw and unscaled. Every later update goes through GetDisplayValue.
+                if ((String.IsNullOrEmpty(propertyName)) && currentVal == 0)//while creating parameter if updted value is 0 in that case show value as it is. 
                 {
                     CurrentValue = ViewModelElement.Value;
                 }
@@ -986,8 +989,10 @@ namespace ObriVan.Views.MonitoringView
                         numericLED.Hide(isInitializing);
                     }
                     // Returning here skips the Unit, UnitScaling, MinimumValue and MaximumValue
-                    // blocks below. On a full refresh with an invalid value, UnitName is therefore
-                    // not taken from the view model.
+                    // blocks below. The scaling and limits are already set above; on a full
+                    // refresh the unit is taken here.
+                    if (isInitializing)
+                        UnitName = ViewModelElement.Unit;
                     return;
                 }
                 else
@@ -1086,10 +1091,9 @@ namespace ObriVan.Views.MonitoringView
         {
             decimal unitScaleValue = 0;
             decimal parsedValue = 0;
-            // The scaling is parsed with AllowDecimalPoint only, so a signed or exponent form such
-            // as "1E-05" fails here and leaves the value unscaled. That form can come from
-            // double.ToString in UpdateProperty for small factors.
-            bool isValue = decimal.TryParse(_unitScaling, System.Globalization.NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out unitScaleValue);
+            // The scaling may be signed or in exponent form such as "1E-05", which double.ToString
+            // in UpdateProperty gives for small factors.
+            bool isValue = decimal.TryParse(_unitScaling, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, CultureInfo.InvariantCulture, out unitScaleValue);
             Trace.WriteLine("GernicMBDTM::MonitoringWidget->GetDisplayValue-> Parsing of scaling factor result - " +
                             isValue + "_unitScaling-- " + _unitScaling + "unitScaleValue-- " + unitScaleValue);
 
