@@ -278,9 +278,8 @@ namespace ObriVan
         return true;
       }
 
-      // This handler calls Equals on Details without a null check and returns false after
-      // forwarding the disconnect.
-      if (args.Reason == 102 && args.Details.Equals(ITEMKEY_DISCONNECTION_REQUEST_FROM_BUSINESS))
+      // Details may be null; the handler returns false after forwarding the disconnect.
+      if (args.Reason == 102 && ITEMKEY_DISCONNECTION_REQUEST_FROM_BUSINESS.Equals(args.Details))
       {
         try
         {

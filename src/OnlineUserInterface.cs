@@ -128,7 +128,9 @@ namespace ObriVan
 
                 ViewModel.ActionControlClicked -= HandleViewModelActionControlClicked;
 
-                _uiManager.Dispose();
+                // A failed initialization may have left no manager.
+                if (_uiManager != null)
+                    _uiManager.Dispose();
                 _uiManager = null; 
 
                 // With the controller cleared, SynchronizedUpdateUi ignores any update that
@@ -146,9 +148,10 @@ namespace ObriVan
         protected override bool CheckPreparedtoRelease()
         {
             // The close prompt appears only when the first application view has pending changes
-            // and the last action-area button pressed was not Cancel; in every other case the
-            // control may be released at once.
-            if ((ViewModel.ApplicationArea.ApplicationViews[0]).State == ParameterState.NotAppliedWithPendingAction && isCancelClicked != true)
+            // and the last action-area button pressed was not Cancel; in every other case, also
+            // with no view model or no views, the control may be released at once.
+            if (ViewModel != null && ViewModel.ApplicationArea.ApplicationViews.Count != 0 &&
+                (ViewModel.ApplicationArea.ApplicationViews[0]).State == ParameterState.NotAppliedWithPendingAction && isCancelClicked != true)
             {
                 // The flag is cleared before the prompt, so a later close check starts from a
                 // clean state whatever the user answers.
@@ -493,12 +496,8 @@ namespace ObriVan
                     // current UI culture is.
                     HelpPath = HelpPath + @"\1033\PMESE.chm";
 
-                    // A temporary form serves as the owner for the help window and is disposed as
-                    // soon as ShowHelp returns.
-                    using (var myHelpForm = new Form())
-                    {
-                        Help.ShowHelp(myHelpForm, HelpPath, HelpNavigator.Topic, e.HelpContextId);
-                    }
+                    // This control owns the help window, so it stays open after ShowHelp returns.
+                    Help.ShowHelp(this, HelpPath, HelpNavigator.Topic, e.HelpContextId);
                 }
                 else
                 {
@@ -507,10 +506,7 @@ namespace ObriVan
                     {
                         HelpPath = HelpPath + @"\1033\PMESE.chm";
 
-                        using (var myHelpForm = new Form())
-                        {
-                            Help.ShowHelp(myHelpForm, HelpPath, HelpNavigator.Topic, e.HelpContextId);
-                        }
+                        Help.ShowHelp(this, HelpPath, HelpNavigator.Topic, e.HelpContextId);
                     }
                 }
             }
@@ -521,10 +517,7 @@ namespace ObriVan
                 HelpPath = Path.Combine(Assembly.GetExecutingAssembly().Location, @"../Help/PMESE.chm");
                 if (HelpPath != null)
                 {
-                    using (var myHelpForm = new Form())
-                    {
-                        Help.ShowHelp(myHelpForm, HelpPath, HelpNavigator.Topic, e.HelpContextId);
-                    }
+                    Help.ShowHelp(this, HelpPath, HelpNavigator.Topic, e.HelpContextId);
                 }
             }
         }

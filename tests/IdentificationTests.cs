@@ -18,6 +18,10 @@ namespace ObriVan.Tests
                 Assert.Equal("PT-100 Pressure Transmitter", Private.Get<Label>(area, "_deviceNameLabel").Text);
                 Assert.Equal("Pressure transmitter (stand-in)", Private.Get<Label>(area, "_deviceDescriptionLabel").Text);
                 Assert.Equal("V1.0", Private.Get<Label>(area, "_dtmSpecificLineLabel").Text);
+
+                // Each notification is heard once, however often the identity is read again.
+                Private.Call(host.Ui, "SetIdentificationAreaImage");
+                Assert.Single(Private.Get<System.EventHandler>(host.Ui, "NotifyIdentificationArea").GetInvocationList());
             }
         }
 

@@ -48,7 +48,6 @@ namespace ObriVan.common
             OnlineUserInterface ui = sender as OnlineUserInterface;
             if (ui != null)
             {
-                ui.NotifyIdentificationArea += parent_NotifyIdentificationArea;
                 var dir = new FileInfo(ui.ProfilePath).DirectoryName;
                 _devicePictureBox.ImageLocation = dir + "\\" + ui.SmallImage;
                 _companyLogoBox.ImageLocation = dir + "\\" + ui.CompanyImage;

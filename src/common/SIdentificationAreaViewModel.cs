@@ -21,8 +21,8 @@ namespace ObriVan.common
 
         /// <summary>
         /// Expects IdentityValue to be XML with an /Identity/DeviceInfo element; the logo path is
-        /// taken only when a CompanyLogo attribute is present. Invalid XML makes LoadXml throw out
-        /// of the IdentityValue setter.
+        /// taken from its CompanyLogo attribute, and cleared when there is none. Invalid XML makes
+        /// LoadXml throw out of the IdentityValue setter.
         /// </summary>
         private void SetCompanyImagePath()
         {
@@ -34,6 +34,10 @@ namespace ObriVan.common
             if (deviceInfoNode.Attributes["CompanyLogo"] != null)
             {
                 CompanyImagePath = deviceInfoNode.Attributes["CompanyLogo"].Value;
+            }
+            else
+            {
+                CompanyImagePath = null;
             }
         }
 
