@@ -124,7 +124,7 @@ namespace ObriVan
                 ReleaseViewModel(); // Must release the subscription to the events between the View Model and the DTM in order to
                 // avoid exceptions in the Client.
                 ViewModel.ActionArea.StandardButtonActivated -= HandleActionAreaStandardButtonActivated;
-                ((ViewModelElement)ViewModel.StatusArea).PropertyChanged -= HandleStatusAreaPropertyChanged;
+                ViewModel.StatusArea.PropertyChanged -= HandleStatusAreaPropertyChanged;
 
                 ViewModel.ActionControlClicked -= HandleViewModelActionControlClicked;
 
@@ -251,13 +251,13 @@ namespace ObriVan
             }
 
             // Attach to the View Model's property changed event to react to visualization requests.
-            ((ViewModelElement)ViewModel).PropertyChanged += HandleViewModelPropertyChanged;
-            ((ViewModelElement)ViewModel).PropertyChanging += HandleViewModelPropertyChanging;
+            ViewModel.PropertyChanged += HandleViewModelPropertyChanged;
+            ViewModel.PropertyChanging += HandleViewModelPropertyChanging;
         }
 
         private void ReleaseViewModel()        {
-            ((ViewModelElement)ViewModel).PropertyChanged -= HandleViewModelPropertyChanged;
-            ((ViewModelElement)ViewModel).PropertyChanging -= HandleViewModelPropertyChanging;
+            ViewModel.PropertyChanged -= HandleViewModelPropertyChanged;
+            ViewModel.PropertyChanging -= HandleViewModelPropertyChanging;
             _identificationArea.ReleaseViewModelElement();
             _actionArea.ReleaseViewModelElement();
             _statusArea.ReleaseViewModelElement();
@@ -345,7 +345,7 @@ namespace ObriVan
             // With automatic state handling on, the view model drives ParameterState. The handler
             // attached next turns each change into text and button states.
             ViewModel.AutoSetStatusAreaState = true;
-            ((ViewModelElement)ViewModel.StatusArea).PropertyChanged += HandleStatusAreaPropertyChanged;
+            ViewModel.StatusArea.PropertyChanged += HandleStatusAreaPropertyChanged;
             ViewModel.StatusArea.UserInfoVisible = false;
         }
 

@@ -29,9 +29,9 @@ namespace ObriVan.common
         /// </summary>
         void SIdentificationArea_ParentChanged(object sender, EventArgs e)
         {
-            if (((SIdentificationArea)sender).Parent != null)
+            if (Parent != null)
             {
-                OnlineUserInterface uiHost = (((SIdentificationArea)sender).Parent) as OnlineUserInterface;
+                OnlineUserInterface uiHost = Parent as OnlineUserInterface;
                 if (uiHost != null)
                 {
                     uiHost.NotifyIdentificationArea += parent_NotifyIdentificationArea;

@@ -27,8 +27,7 @@ namespace ObriVan.DtmIntegration.Mapping
         /// </summary>
         ApplicationViewBaseViewModel IApplicationViewDataMapper.CreateViewModel(ViewLayoutInfo layoutInfo, ApplicationAreaInfo applicationAreaInfo)
         {
-            // ReSharper disable once SuspiciousTypeConversion.Global
-            return this.CreateViewModel((TLayoutInfo)(object)layoutInfo, applicationAreaInfo);
+            return this.CreateViewModel((TLayoutInfo)layoutInfo, applicationAreaInfo);
         }
 
         /// <summary>

@@ -54,8 +54,7 @@ namespace ObriVan.DtmIntegration.Mapping
         /// </summary>
         ControlViewModel IViewModelControlMapper.CreateViewModel(FdtControlInfo fdtControlInfo)
         {
-            // ReSharper disable once SuspiciousTypeConversion.Global
-            return this.CreateViewModel((TLayoutInfo)(object)fdtControlInfo);
+            return this.CreateViewModel((TLayoutInfo)fdtControlInfo);
         }
 
         /// <summary>
@@ -63,8 +62,7 @@ namespace ObriVan.DtmIntegration.Mapping
         /// </summary>
         void IViewModelControlMapper.MapControlData(ControlDataInfo controlDataInfo, ControlViewModel controlViewModel)
         {
-            // ReSharper disable once SuspiciousTypeConversion.Global
-            this.MapControlData((TControlInfo)(object)controlDataInfo, (TViewModel)(object)controlViewModel);
+            this.MapControlData((TControlInfo)controlDataInfo, (TViewModel)controlViewModel);
         }
 
         /// <summary>

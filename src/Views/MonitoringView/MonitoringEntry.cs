@@ -99,7 +99,7 @@ namespace ObriVan.Views.MonitoringView
             // notification that would echo back here.
             if (this.ViewModelElement != null && this.ViewModelElement.Value != value)
             {
-                ((ParameterControlViewModel)this.ViewModelElement).ApplyValueFromString(value);
+                this.ViewModelElement.ApplyValueFromString(value);
             }
 
         }

@@ -910,7 +910,7 @@ namespace ObriVan.Views.MonitoringView
                         // Rounds to 7 decimals before storing. For example 0.123456789 becomes
                         // 0.1234568. A factor below 0.00000005 rounds to 0, and the UnitScaling
                         // setter then turns it into "1".
-                        double formattedValue = (double)Math.Round(value, 7);
+                        double formattedValue = Math.Round(value, 7);
                         UnitScaling = formattedValue.ToString(CultureInfo.InvariantCulture);
                         Trace.WriteLine("GernicMBDTM::MonitoringWidget->UpdateProperty-> Formating the scaling factor1" +
                             formattedValue + "UnitScaling" + UnitScaling);
@@ -1032,7 +1032,7 @@ namespace ObriVan.Views.MonitoringView
 
                     if (isValue)
                     {
-                        double formattedValue = (double)Math.Round(value, 7);
+                        double formattedValue = Math.Round(value, 7);
                         UnitScaling = formattedValue.ToString(CultureInfo.InvariantCulture);
                         Trace.WriteLine("GernicMBDTM::MonitoringWidget->UpdateProperty-> Formating the scaling factor2" +
                             formattedValue + "UnitScaling" + UnitScaling);
