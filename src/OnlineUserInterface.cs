@@ -451,27 +451,25 @@ namespace ObriVan
 
         private void HandleActionAreaStandardButtonActivated(object sender, StandardButtonActivatedEventArgs e)
         {
-            // The controller is read once into a local, so every branch uses the same instance.
-            var dtmController = _dtmController;
             switch (e.Id)
             {
                 case StandardActionButtonId.Apply:
                     // Apply and Ok clear the cancel flag, so the next close check prompts again if
                     // changes become pending.
                     isCancelClicked = false;
-                    dtmController.ApplyChanges();
+                    _dtmController.ApplyChanges();
                     break;
 
                 case StandardActionButtonId.Cancel:
                     // Once Cancel has been pressed, CheckPreparedtoRelease skips the save prompt
                     // even while the state still shows pending changes.
                     isCancelClicked = true;
-                    dtmController.CancelChanges();
+                    _dtmController.CancelChanges();
                     break;
 
                 case StandardActionButtonId.Ok:
                     isCancelClicked = false;
-                    dtmController.OnOk();
+                    _dtmController.OnOk();
                     break;
                     
             }

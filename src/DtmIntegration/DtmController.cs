@@ -483,8 +483,7 @@ namespace ObriVan.DtmIntegration
 
             try
             {
-                var result = dtm.GetItem(itemKey);
-                return result;
+                return dtm.GetItem(itemKey);
             }
             catch (Exception ex)
             {

@@ -53,7 +53,7 @@ namespace ObriVan.DtmIntegration
             }
             catch (Exception e)
             {
-                this._logService.LogMessage(LogLevel.Error, "" + "TextResources.TranslateText", e.ToString());
+                this._logService.LogMessage(LogLevel.Error, "TextResources.TranslateText", e.ToString());
             }
 
             if (result == defaultResult)

@@ -184,7 +184,7 @@ namespace ObriVan.Views.MonitoringView
             }
             // TimerVal is required on the root element. It is written back into the refresh-time
             // box and the view model before any widget is built.
-            numSampleRate.Text = monitoringParamDoc.DocumentElement.Attributes["TimerVal"].Value.ToString(CultureInfo.InvariantCulture);
+            numSampleRate.Text = monitoringParamDoc.DocumentElement.Attributes["TimerVal"].Value;
             viewModel.RefreshTime = numSampleRate.Text;
             foreach (var infoChild in monitoringParamDoc.DocumentElement.ChildNodes)
             {
@@ -615,9 +615,9 @@ namespace ObriVan.Views.MonitoringView
 
                         if (monitoringWidget.DataTypeAsString != null)
                         {
-                            if (!string.IsNullOrEmpty(monitoringWidget.DataTypeAsString.ToString()))
+                            if (!string.IsNullOrEmpty(monitoringWidget.DataTypeAsString))
                             {
-                                var minmax = MinMaxHelper.GetRangeforIECType(monitoringWidget.DataTypeAsString.ToString());
+                                var minmax = MinMaxHelper.GetRangeforIECType(monitoringWidget.DataTypeAsString);
                             }
                             // For BitString the range is derived from the bit count: Min is 0 and
                             // Max is 2^Size−1. For example, Size 8 gives 255. Without a Size
@@ -1399,7 +1399,7 @@ namespace ObriVan.Views.MonitoringView
                         }
                         else
                         {
-                            lblMinValue.Text = focusedMonitoringWidget.MinValue.ToString(CultureInfo.InvariantCulture);
+                            lblMinValue.Text = focusedMonitoringWidget.MinValue;
                         }
                     }
                     result = false;
@@ -1444,7 +1444,7 @@ namespace ObriVan.Views.MonitoringView
                         }
                         else
                         {
-                            lblMaxValue.Text = focusedMonitoringWidget.MaxValue.ToString(CultureInfo.InvariantCulture);
+                            lblMaxValue.Text = focusedMonitoringWidget.MaxValue;
                         }
                     }
                 }
@@ -1469,7 +1469,6 @@ namespace ObriVan.Views.MonitoringView
         /// </summary>
         private string GetLayoutWidgets(string strXmlHeader, string strTimeInterVal)
         {
-            string returnString;
             using (StringWriter stringWriter = new StringWriter())
             {
                 using (XmlWriter writer = XmlWriter.Create(stringWriter))
@@ -1495,9 +1494,8 @@ namespace ObriVan.Views.MonitoringView
                     }
                     writer.WriteEndElement();
                 }
-                returnString = stringWriter.ToString();
+                return stringWriter.ToString();
             }
-            return returnString;
         }
 
         /// <summary>
@@ -1577,8 +1575,7 @@ namespace ObriVan.Views.MonitoringView
             var dtmuiViewModel = viewModel.Parent.Parent.Parent as DtmUiViewModel;
             if (dtmuiViewModel != null)
             {
-                ConnectionState connectionState = dtmuiViewModel.StatusArea.ConnectionState;
-                return connectionState;
+                return dtmuiViewModel.StatusArea.ConnectionState;
             }
             return default(ConnectionState);
         }

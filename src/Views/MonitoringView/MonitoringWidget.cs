@@ -1106,8 +1106,7 @@ namespace ObriVan.Views.MonitoringView
                 // Compared after rounding, so exactly 100000 still prints as a plain number.
                 if (parsedValue > 100000)
                 {
-                    String expofrmt = parsedValue.ToString("e2", CultureInfo.InvariantCulture);
-                    return expofrmt;
+                    return parsedValue.ToString("e2", CultureInfo.InvariantCulture);
                 }
                 else
                 {

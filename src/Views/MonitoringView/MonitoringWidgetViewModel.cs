@@ -227,7 +227,6 @@ namespace ObriVan.Views.MonitoringView
         {
             try
             {
-                string sXblock = string.Empty;
                 using (StringWriter stringWriter = new StringWriter())
                 {
                     using (XmlWriter xw = XmlWriter.Create(stringWriter))
@@ -243,17 +242,16 @@ namespace ObriVan.Views.MonitoringView
 
                         xw.WriteAttributeString(ParameterBufferConstants.MONITORING_WIDGET_TYPE, this.widgetType);
 
-                        xw.WriteAttributeString(ParameterBufferConstants.MONITORING_LOCATION_X, location_x.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                        xw.WriteAttributeString(ParameterBufferConstants.MONITORING_LOCATION_X, location_x);
 
-                        xw.WriteAttributeString(ParameterBufferConstants.MONITORING_LOCATION_Y, location_y.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                        xw.WriteAttributeString(ParameterBufferConstants.MONITORING_LOCATION_Y, location_y);
                 
                         // Closes Par; disposing the writer closes Monitoring before the text is
                         // read.
                         xw.WriteEndElement();
                     }
-                    sXblock = stringWriter.ToString();
+                    return stringWriter.ToString();
                 }
-                return sXblock;
 
             }
             catch (Exception e)
