@@ -1,6 +1,7 @@
 using System;
 using Jigfdt.Fdt100;
 using MmSoftware.DtmManager.DtmUi.ViewModel;
+using ObriVan.Constants;
 using ObriVan.DtmIntegration;
 using ObriVan.DtmIntegration.Mapping;
 using Interop.dtmMANAGERSatellite_01;
@@ -122,7 +123,7 @@ namespace ObriVan
       // After applying, the monitoring data is read back and pushed through UpdateUi with reason
       // 100 to refresh the views.
       this.SetItemToDtm(ItemkeyApply, string.Empty);
-      this.UpdateUi(new UpdateUiArgs(100, this.GetItemFromDtm<string>(MyDtmController.ITEMKEY_MONITORING)));
+      this.UpdateUi(new UpdateUiArgs(UpdateReason.UpdateReasonUpdateViewData, this.GetItemFromDtm<string>(MyDtmController.ITEMKEY_MONITORING)));
     }
 
     /// <summary>
@@ -154,7 +155,7 @@ namespace ObriVan
     {
       // The same apply and refresh as ApplyChanges, then the window is asked to close.
       this.SetItemToDtm(ItemkeyApply, string.Empty);
-      this.UpdateUi(new UpdateUiArgs(100, this.GetItemFromDtm<string>(MyDtmController.ITEMKEY_MONITORING)));
+      this.UpdateUi(new UpdateUiArgs(UpdateReason.UpdateReasonUpdateViewData, this.GetItemFromDtm<string>(MyDtmController.ITEMKEY_MONITORING)));
       var dtmServices = this.Dtm as IDTMBaseServices;
       if (dtmServices != null)
       {
@@ -179,7 +180,7 @@ namespace ObriVan
       {
         // Only valid values of the monitoring control are handled; other parameter changes are
         // ignored here.
-        if (parameterControlViewModel.Tag == "TAG_MON")
+        if (parameterControlViewModel.Tag == ViewIdentifier.MonitoringView)
         {
           // The value is either the widgets key, which just reloads the widget data, or an XML
           // fragment whose root name is the parameter.
@@ -194,14 +195,14 @@ namespace ObriVan
               sb.Append(requestedParameter);
               // Builds a key like "SetValue::TAG_MON::<root element name>", where the value is the
               // whole XML string.
-              string itemkey = string.Format("{0}{1}", "SetValue::", sb);
+              string itemkey = string.Format("{0}{1}", UpdateReason.ItemKeySetValue, sb);
               this.SetItemToDtm(itemkey, parameterControlViewModel.ConvertValueToString());
-              this.UpdateUi(new UpdateUiArgs(100, this.GetItemFromDtm<string>(MyDtmController.ITEMKEY_MONITORING)));
+              this.UpdateUi(new UpdateUiArgs(UpdateReason.UpdateReasonUpdateViewData, this.GetItemFromDtm<string>(MyDtmController.ITEMKEY_MONITORING)));
             }
           }
           else
           {
-            this.UpdateUi(new UpdateUiArgs(100, this.GetItemFromDtm<string>(MyDtmController.ITEMKEY_MONITORING_WIDGETS)));
+            this.UpdateUi(new UpdateUiArgs(UpdateReason.UpdateReasonUpdateViewData, this.GetItemFromDtm<string>(MyDtmController.ITEMKEY_MONITORING_WIDGETS)));
           }
         }
       }
@@ -248,7 +249,7 @@ namespace ObriVan
         return true;
       }
 
-      if (args.Reason == 100)
+      if (args.Reason == UpdateReason.UpdateReasonUpdateViewData)
       {
         // Reason 100 carries either the upload key, which reads the data from the DTM, or the view
         // data string itself.
@@ -266,7 +267,7 @@ namespace ObriVan
      
       // Reason 130 rebuilds the layout, which replaces the application area, so the view id is
       // captured first.
-      if (args.Reason == 130)
+      if (args.Reason == UpdateReason.UpdateReasonLoadLayout)
       {
         // Save the current view id.
         string currentViewId = this.ViewModel.ApplicationArea.CurrentViewId;
@@ -279,7 +280,7 @@ namespace ObriVan
       }
 
       // Details may be null; the handler returns false after forwarding the disconnect.
-      if (args.Reason == 102 && ITEMKEY_DISCONNECTION_REQUEST_FROM_BUSINESS.Equals(args.Details))
+      if (args.Reason == UpdateReason.UpdateReasonDisConnect && ITEMKEY_DISCONNECTION_REQUEST_FROM_BUSINESS.Equals(args.Details))
       {
         try
         {

@@ -158,16 +158,15 @@ namespace ObriVan
                 isCancelClicked = false;
                 int resultmessage = 0;
                 _dtmController.ShowConfirmationDialog(PrivateDialogMessageType.TDialogTypeI, "Close Window", "Do you want to save the widgets?", PrivateDialogMessageButtons.TDialogBtnYesNoCancel, PrivateDialogMessageDefault.TDialogDefBtn3, ref resultmessage);
-                // A result of 6 applies the pending changes and a result of 7 discards them; both
-                // allow release. Any other result, including the default third button, returns
+                // Yes applies the pending changes and No discards them; both allow release. Any other result, including the default third button, returns
                 // false and keeps the control open.
-                if (resultmessage == 6)
+                if (resultmessage == (int)DialogResult.Yes)
                 {
                     _dtmController.ApplyChanges();
                     return true;
                 }
 
-                else if (resultmessage == 7)
+                else if (resultmessage == (int)DialogResult.No)
                 {
                     _dtmController.CancelChanges();
                     return true;

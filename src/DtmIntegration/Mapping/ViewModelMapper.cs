@@ -211,25 +211,25 @@ namespace ObriVan.DtmIntegration.Mapping
                 {
                     case Constants.DtmState.Online:
                         this.ViewModel.StatusArea.ConnectionState = ConnectionState.Online;
-                        this.ViewModel.StatusArea.ConnectionStateText = this.TextResources.TranslateText(0);
+                        this.ViewModel.StatusArea.ConnectionStateText = this.TextResources.TranslateText(DefaultStrings.SB_TEXT_CONNECTED);
                         break;
                     case Constants.DtmState.GoingOnline:
                         this.ViewModel.StatusArea.ConnectionState = ConnectionState.GoingOnline;
-                        this.ViewModel.StatusArea.ConnectionStateText = this.TextResources.TranslateText(34);
+                        this.ViewModel.StatusArea.ConnectionStateText = this.TextResources.TranslateText(DefaultStrings.SB_TEXT_CONNECTING);
                         break;
                     case Constants.DtmState.Aborted:
                         this.ViewModel.StatusArea.ConnectionState = ConnectionState.Aborted;
-                        this.ViewModel.StatusArea.ConnectionStateText = this.TextResources.TranslateText(36);
+                        this.ViewModel.StatusArea.ConnectionStateText = this.TextResources.TranslateText(DefaultStrings.SB_TEXT_DISTURBED);
                         break;
                     case Constants.DtmState.GoingOffline:
                         this.ViewModel.StatusArea.ConnectionState = ConnectionState.GoingOffline;
-                        this.ViewModel.StatusArea.ConnectionStateText = this.TextResources.TranslateText(35);
+                        this.ViewModel.StatusArea.ConnectionStateText = this.TextResources.TranslateText(DefaultStrings.SB_TEXT_DISCONNECTING);
                         break;
                     // Any parsed state not listed above, including an explicit offline state, is
                     // shown as offline.
                     default:
                         this.ViewModel.StatusArea.ConnectionState = ConnectionState.Offline;
-                        this.ViewModel.StatusArea.ConnectionStateText = this.TextResources.TranslateText(1);
+                        this.ViewModel.StatusArea.ConnectionStateText = this.TextResources.TranslateText(DefaultStrings.SB_TEXT_DISCONNECTED);
                         break;
                 }
             }

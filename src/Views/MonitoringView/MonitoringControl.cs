@@ -8,6 +8,7 @@ using System.Xml;
 using MmSoftware.DtmManager.DtmUi.ViewModel;
 using MmSoftware.DtmManager.DtmUi.WinFormsControls;
 using ObriVan.Constants;
+using ObriVan.DtmIntegration;
 using ObriVan.Properties;
 using PTKGenericCommonUI.Controls;
 using PTKGenericCommonUI.Helpers;
@@ -1129,7 +1130,7 @@ namespace ObriVan.Views.MonitoringView
                     dtmController.ViewModel.StatusArea.CommunicationInProgress = false;
                     dtmController.ViewModel.StatusArea.CommunicationInProgressText = String.Empty;
                     dtmController.ViewModel.StatusArea.DeviceDiagnosisState = DeviceDiagnosisState.Idle;
-                    dtmController.ViewModel.StatusArea.DeviceDiagnosisStateText = dtmController.TranslateText(18);
+                    dtmController.ViewModel.StatusArea.DeviceDiagnosisStateText = dtmController.TranslateText(DefaultStrings.SB_TIPTEXT_DIAGNOSIS_DEACTIVATED);
                 }
             }
         }
@@ -1162,7 +1163,7 @@ namespace ObriVan.Views.MonitoringView
                         dtmController.ViewModel.StatusArea.CommunicationInProgress = false;
                         dtmController.ViewModel.StatusArea.CommunicationInProgressText = String.Empty;
                         dtmController.ViewModel.StatusArea.DeviceDiagnosisState = DeviceDiagnosisState.Idle;
-                        dtmController.ViewModel.StatusArea.DeviceDiagnosisStateText = dtmController.TranslateText(18);
+                        dtmController.ViewModel.StatusArea.DeviceDiagnosisStateText = dtmController.TranslateText(DefaultStrings.SB_TIPTEXT_DIAGNOSIS_DEACTIVATED);
                     }
                 }
             }
@@ -1541,9 +1542,9 @@ namespace ObriVan.Views.MonitoringView
                                 MyDtmController dtmController = owningControl.GetOnlineUIController();
                                 if (dtmController != null)
                                 {
-                                    dtmController.ViewModel.StatusArea.ConnectionStateText = dtmController.TranslateText(1);
+                                    dtmController.ViewModel.StatusArea.ConnectionStateText = dtmController.TranslateText(DefaultStrings.SB_TEXT_DISCONNECTED);
                                     dtmController.ViewModel.StatusArea.DataSource = DataSource.Offline;
-                                    dtmController.ViewModel.StatusArea.DataSourceText = dtmController.TranslateText(8);
+                                    dtmController.ViewModel.StatusArea.DataSourceText = dtmController.TranslateText(DefaultStrings.SB_TEXT_DATASET);
                                 }
                             }
                             break;
@@ -1554,9 +1555,9 @@ namespace ObriVan.Views.MonitoringView
                                 MyDtmController dtmController = owningControl1.GetOnlineUIController();
                                 if (dtmController != null)
                                 {
-                                    dtmController.ViewModel.StatusArea.ConnectionStateText = dtmController.TranslateText(0);
+                                    dtmController.ViewModel.StatusArea.ConnectionStateText = dtmController.TranslateText(DefaultStrings.SB_TEXT_CONNECTED);
                                     dtmController.ViewModel.StatusArea.DataSource = DataSource.OnlineDevice;
-                                    dtmController.ViewModel.StatusArea.DataSourceText = dtmController.TranslateText(10);
+                                    dtmController.ViewModel.StatusArea.DataSourceText = dtmController.TranslateText(DefaultStrings.SB_TEXT_DEVICE);
                                 }
                             }
                             break;
