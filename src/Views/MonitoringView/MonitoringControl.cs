@@ -39,8 +39,8 @@ namespace ObriVan.Views.MonitoringView
 
         private MyDtmController EventThrower = null;
         private Dictionary<string, bool> BitStringDictionary = new Dictionary<string, bool>();
-        private int counter = 0;
-        private int count = 0;
+        private int communicationErrorCount = 0;
+        private int displayedErrorCount = 0;
 
         System.Threading.AutoResetEvent autoreset;
         System.Threading.TimerCallback callback;
@@ -352,10 +352,10 @@ namespace ObriVan.Views.MonitoringView
                 if (monitoringParamDoc.InnerXml.Contains("Communication Error"))
                 {
                     var dtmuiViewModel = viewModel.Parent.Parent.Parent as DtmUiViewModel;
-                    counter++;
-                    if (dtmuiViewModel.StatusArea.ConnectionState == ConnectionState.Connected && counter > 3)
+                    communicationErrorCount++;
+                    if (dtmuiViewModel.StatusArea.ConnectionState == ConnectionState.Connected && communicationErrorCount > 3)
                     {
-                        counter = 0;
+                        communicationErrorCount = 0;
                         PboStopClick(null, null);
                         this.DisplayError(Resources.Communiaction_Error);
                     }
@@ -368,7 +368,7 @@ namespace ObriVan.Views.MonitoringView
                     }
                     return;
                 }
-                counter = 0;
+                communicationErrorCount = 0;
                 // The canvas count is taken before the response is processed. The state label
                 // returns to "Synchronized" when the canvas was empty or when the response carried
                 // at least one child node.
@@ -457,13 +457,13 @@ namespace ObriVan.Views.MonitoringView
             }
             if (string.IsNullOrEmpty(p))
             {
-                count = 0;
+                displayedErrorCount = 0;
                 lbl_MonitoringState.Text = "Synchronized";
                 lbl_MonitoringState.ForeColor = Color.Green;
             }
             else
             {
-                count++;
+                displayedErrorCount++;
                 lbl_MonitoringState.Text = "Communication Error";
                 lbl_MonitoringState.ForeColor = Color.Red;
             }

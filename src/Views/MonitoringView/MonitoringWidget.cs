@@ -458,7 +458,7 @@ namespace ObriVan.Views.MonitoringView
             pnlMiddle.TabIndex = 11;
             pnlMiddle.MouseMove += FrameControl1_MouseMove;
             pnlMiddle.MouseDown += FrameControl1_MouseDown;
-            pnlMiddle.MouseHover += PnlBottomMouseHover;
+            pnlMiddle.MouseHover += PnlMiddleMouseHover;
             pnlMiddle.MouseUp += FrameControl1_MouseUp;
             // 
             // MonitoringWidget
@@ -472,7 +472,7 @@ namespace ObriVan.Views.MonitoringView
             Controls.Add(pnlTop);
             Name = "MonitoringWidget";
             Load += FrameControl1_Load;
-            Paint += MonitoringControlPaint;
+            Paint += MonitoringWidgetPaint;
             MouseMove += FrameControl1_MouseMove;
             MouseDown += FrameControl1_MouseDown;
             MouseUp += FrameControl1_MouseUp;
@@ -562,7 +562,7 @@ namespace ObriVan.Views.MonitoringView
             _pDragging = false;
         }
 
-        private void MonitoringControlPaint(object sender, PaintEventArgs e)
+        private void MonitoringWidgetPaint(object sender, PaintEventArgs e)
         {
             // The border follows the tile's edge, whatever part is repainted. One pixel is taken
             // off the width and height so the right and bottom edges fall inside the tile.
@@ -576,7 +576,7 @@ namespace ObriVan.Views.MonitoringView
             Parent.Controls.Remove(this);
         }
 
-        private void PnlBottomMouseHover(object sender, EventArgs e)
+        private void PnlMiddleMouseHover(object sender, EventArgs e)
         {
             DisplayFrame();
 

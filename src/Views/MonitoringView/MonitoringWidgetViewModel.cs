@@ -29,9 +29,9 @@ namespace ObriVan.Views.MonitoringView
         private  ParameterEntryType entryType;
         private Dictionary<string, string> invalidValues = new Dictionary<string, string>();
 
-        public MonitoringWidgetViewModel(ParameterEntryType parameterGroup)
+        public MonitoringWidgetViewModel(ParameterEntryType entryType)
         {
-            entryType = parameterGroup;
+            this.entryType = entryType;
         }
 
         public bool Toggle
@@ -203,12 +203,12 @@ namespace ObriVan.Views.MonitoringView
         {
             if (this.Valid && this.Parent is MonitoringControlViewModel)
             {
-                string strIdxBuffer = CreateExchangeBuffer();
-                if (!string.IsNullOrEmpty(strIdxBuffer))
+                string exchangeBuffer = CreateExchangeBuffer();
+                if (!string.IsNullOrEmpty(exchangeBuffer))
                 {
-                    MonitoringControlViewModel pcvm = this.Parent as MonitoringControlViewModel;
-                    pcvm.ApplyValueFromString(strIdxBuffer);
-                    pcvm.Valid = true;
+                    MonitoringControlViewModel parentViewModel = this.Parent as MonitoringControlViewModel;
+                    parentViewModel.ApplyValueFromString(exchangeBuffer);
+                    parentViewModel.Valid = true;
                 }
             }
         }
